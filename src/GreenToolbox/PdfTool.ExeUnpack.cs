@@ -315,6 +315,14 @@ namespace GreenToolbox
         static List<string> _lines = new List<string>();
 
         /// <summary>
+        /// 非 Windows 上 PdfSharp 找不到系统字体（如 Arial），用包里自带的字体兜底，MakePdf 才能写字。
+        /// </summary>
+        static SelfTest()
+        {
+            PdfSharp.Fonts.GlobalFontSettings.FallbackFontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+        }
+
+        /// <summary>
         /// Values are compared as strings, so numeric checks go through CheckInt or Math.Round
         /// before they get here.
         /// </summary>

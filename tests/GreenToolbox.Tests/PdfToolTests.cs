@@ -1,6 +1,7 @@
 extern alias GreenToolbox;
 
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -137,6 +138,34 @@ namespace GreenToolbox.Tests
             var ledger = ProjectPageSizeConverter.ToSize(PageSize.Ledger);
             Assert.Equal(new[] { 1224d, 792d }, new[] { ledger.Width, ledger.Height });
             Assert.Throws<ArgumentException>(() => ProjectPageSizeConverter.ToSize((PageSize)0));
+        }
+    }
+
+    public class SelfTestTests
+    {
+        [Fact]
+        public void SelfTestCommand_PassesAndWritesSplitPages()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "greentool-pdf-selftest-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GreenToolbox.exe");
+                var start = new ProcessStartInfo("mono", "\"" + exe + "\" --selftest \"" + Path.Combine(dir, "work") + "\"")
+                    { WorkingDirectory = dir, UseShellExecute = false };
+                using (var p = Process.Start(start))
+                {
+                    p.WaitForExit();
+                    Assert.Equal(0, p.ExitCode);
+                }
+                Assert.Contains("全部通过", File.ReadAllLines(Path.Combine(dir, "selftest-pdf.txt")).Last());
+                Assert.Equal(new[] { "p1.pdf", "p2.pdf", "p3.pdf", "p4.pdf", "p5.pdf" },
+                    Directory.GetFiles(Path.Combine(dir, "work", "split")).Select(Path.GetFileName).OrderBy(f => f));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
     }
 }
